@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 using ThemeGenerator.Code;
-using ThemeGenerator.Controls.Menus;
 using Microsoft.Win32;
 
 namespace ThemeGenerator.Controls.DataInput {
