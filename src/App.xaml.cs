@@ -41,10 +41,15 @@ namespace ThemeGenerator
 					mainWindow.Closed += mainWindow_Closed;
 					mainWindow.ShowDialog();
 				}
+				else
+				{
+					Shutdown(0);
+				}
 			}
 			catch (Exception error)
 			{
 				MessageBox.Show(error.ToString());
+				Shutdown(1);
 			}
 		}
 
