@@ -77,7 +77,7 @@ namespace ThemeGenerator.Code
 				{
 					string xaml = areaXamlNode.InnerText;
 
-					xaml = Regex.Replace(xaml, @"#.+#", localize);
+					xaml = Regex.Replace(xaml, @"#[^#""<]+#", localize);
 
 					return XamlReader.Load(XmlReader.Create(new StringReader(xaml)));
 				}

@@ -65,8 +65,10 @@ namespace ThemeGenerator.Code
       Bitmap bitmap = new Bitmap(s_clientWidth, s_clientHeight);
       _browser.DrawToBitmap(bitmap, new Rectangle(0, 0, s_clientWidth, s_clientHeight));
       // resize disposes the full-size bitmap, so it must not be used after this call.
-      Bitmap newBitmap = resize(bitmap, _width, _height);
-      newBitmap.Save(_filename);
+      using (Bitmap newBitmap = resize(bitmap, _width, _height))
+      {
+        newBitmap.Save(_filename);
+      }
     }
 
     #endregion Event handlers...

@@ -196,7 +196,7 @@ namespace ThemeGenerator.Controls
 
         /// <summary>
         /// Returns true when the caller may go on (no unsaved changes, saved, or discarded) and
-        /// false when the user cancels.
+        /// false when the user cancels, here or in Save As.
         /// </summary>
         public bool modificationSaveCheck()
         {
@@ -212,9 +212,9 @@ namespace ThemeGenerator.Controls
                         return true;
                     case MessageBoxResult.Yes:
                         // Saving here follows the same path logic, so a never-saved project opens
-                        // Save As first.
+                        // Save As first; cancelling that dialog leaves the project modified.
                         saveProject();
-                        return true;
+                        return !_project.IsModified;
                     default:
                         return false;
                 }

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Xml.Serialization;
 using ThemeGenerator.Code;
 using Microsoft.Win32;
+using System.Text.RegularExpressions;
 
 namespace ThemeGenerator.Controls.DataInput {
     public partial class MarginEditor : UserControl {
@@ -24,18 +25,18 @@ namespace ThemeGenerator.Controls.DataInput {
         private bool _batchUpdate = false;
 
         /// <summary>
-        /// Rebuilds Value as "top right bottom left" in px, with empty sides written as 0: Top "5",
-        /// Left "2" gives "5px 0px 0px 2px".
+        /// Rebuilds Value as "top right bottom left", with px after each side that has no unit and
+        /// empty sides written as 0: Top "5", Right "1em", Left "2" gives "5px 1em 0px 2px".
         /// </summary>
         static void marginChanged(DependencyObject o, DependencyPropertyChangedEventArgs e) {
             MarginEditor me = o as MarginEditor;
 
             if (!me._batchUpdate) {
-                me.Value = string.Format("{0}px {1}px {2}px {3}px",
+                me.Value = Regex.Replace(string.Format("{0} {1} {2} {3}",
                     string.IsNullOrEmpty(me.Top) ? "0" : me.Top,
                     string.IsNullOrEmpty(me.Right) ? "0" : me.Right,
                     string.IsNullOrEmpty(me.Bottom) ? "0" : me.Bottom,
-                    string.IsNullOrEmpty(me.Left) ? "0" : me.Left);
+                    string.IsNullOrEmpty(me.Left) ? "0" : me.Left), @"\d(?=\s|$)", "$0px");
             }
         }
 
@@ -53,7 +54,7 @@ namespace ThemeGenerator.Controls.DataInput {
                 if (splitted.Length == 4) {
                     me._batchUpdate = true;
                     // Only the "px" text is stripped, so another unit such as "em" stays in the
-                    // side's text and is then suffixed with "px" on the next rebuild.
+                    // side's text and is kept as it is on the next rebuild.
                     me.Top = splitted[0].Replace("px", string.Empty);
                     me.Right = splitted[1].Replace("px", string.Empty);
                     me.Bottom = splitted[2].Replace("px", string.Empty);

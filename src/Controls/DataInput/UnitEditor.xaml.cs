@@ -43,16 +43,14 @@ namespace ThemeGenerator.Controls.DataInput {
             UnitEditor me = o as UnitEditor;
 
             if (e.NewValue.ToString() != string.Empty) {
-                // Only the first run of digits is kept: "12.5em" gives Number "12", and a sign or
-                // decimal point is dropped.
-                Match numberMatch = Regex.Match(e.NewValue.ToString().Trim(), @"\d+");
+                // The first signed or decimal number is kept: "-12.5em" gives Number "-12.5".
+                Match numberMatch = Regex.Match(e.NewValue.ToString().Trim(), @"[-+]?[\d.]+");
                 if (numberMatch.Success) {
                     me.Number = numberMatch.Value;
                 }
 
-                // The first run of non-digits becomes the unit, so "12.5em" yields ".5em"-style
-                // leftovers as ".".
-                Match unitMatch = Regex.Match(e.NewValue.ToString().Trim(), @"\D+");
+                // The text after the number becomes the unit, so "12.5em" gives Unit "em".
+                Match unitMatch = Regex.Match(e.NewValue.ToString().Trim(), @"[^\d\s.+-]+$");
                 if (unitMatch.Success) {
                     me.Unit = unitMatch.Value;
                 }

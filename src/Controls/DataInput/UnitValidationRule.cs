@@ -22,7 +22,7 @@ namespace ThemeGenerator.Controls.DataInput
                 return new ValidationResult( true, null );
             }
             
-            if( Regex.IsMatch( inputString, @"([0-9]+\.)?[0-9]+\s*(pt|pc|in|mm|cm|px|em|ex|%)" ) )
+            if( Regex.IsMatch( inputString, @"^([0-9]+\.)?[0-9]+\s*(pt|pc|in|mm|cm|px|em|ex|%)$" ) )
             {
                 return new ValidationResult( true, null );
             }
