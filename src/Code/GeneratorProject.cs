@@ -173,20 +173,20 @@ namespace ThemeGenerator.Code
 
 		public bool OpenProject()
 		{
-			OpenFileDialog newProjectDialog = new OpenFileDialog();
-			newProjectDialog.AddExtension = true;
-			newProjectDialog.DefaultExt = ".mwpsk";
-			newProjectDialog.DereferenceLinks = true;
-			newProjectDialog.ValidateNames = true;
-			newProjectDialog.Filter = "MWPSK Themes|*.mwpsk;";
-			newProjectDialog.CheckFileExists = true;
-			newProjectDialog.CheckPathExists = true;
-			newProjectDialog.Multiselect = false;
+			OpenFileDialog openProjectDialog = new OpenFileDialog();
+			openProjectDialog.AddExtension = true;
+			openProjectDialog.DefaultExt = ".mwpsk";
+			openProjectDialog.DereferenceLinks = true;
+			openProjectDialog.ValidateNames = true;
+			openProjectDialog.Filter = "MWPSK Themes|*.mwpsk;";
+			openProjectDialog.CheckFileExists = true;
+			openProjectDialog.CheckPathExists = true;
+			openProjectDialog.Multiselect = false;
 			
-			bool? showDialogResult = newProjectDialog.ShowDialog(Application.Current.Windows[0]);
+			bool? showDialogResult = openProjectDialog.ShowDialog(Application.Current.Windows[0]);
 			if (showDialogResult.HasValue && showDialogResult.Value)
 			{
-				Load(newProjectDialog.FileName);
+				Load(openProjectDialog.FileName);
 				return true;
 			}
 
