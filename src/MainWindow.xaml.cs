@@ -20,7 +20,7 @@ namespace ThemeGenerator
             areaSettings.ContentRefreshIssued += new EventHandler ( areaSettings_ContentRefreshIssued );
             this.Closing += new System.ComponentModel.CancelEventHandler( MainWindow_Closing );
 
-            Code.GeneratorProject project = ((Code.GeneratorProject)FindResource( "dataModel" ));
+            Code.GeneratorProject project = (Code.GeneratorProject)FindResource( "dataModel" );
             project.ModificationOccurred += new EventHandler ( projectModificationOccurred );
             project.ProjectChanged += new EventHandler ( projectChanged );
 

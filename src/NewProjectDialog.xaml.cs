@@ -46,7 +46,7 @@ namespace ThemeGenerator {
         }
 
         private void templateChooser_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-            btnNewTheme.IsEnabled = templateChooser.SelectedItem == null ? false : true;
+            btnNewTheme.IsEnabled = templateChooser.SelectedItem != null;
         }
 
         private void newTheme() {

@@ -36,7 +36,6 @@ namespace ThemeGenerator.Code
                 _isEditable = true;
             }
 
-            _name = skinControlSettingsGroupNode.Attributes["name"].Value;
             _skinControlSettings = new List<SkinControlSetting>();
 
             SkinControlSetting newSetting;

@@ -83,7 +83,7 @@ namespace ThemeGenerator.Code
     private Bitmap resize(Bitmap srcimg, int MaxWidth, int MaxHeight)
     {
       Bitmap newImg = null;
-      using (System.Drawing.Image img = (System.Drawing.Image)srcimg)
+      using (System.Drawing.Image img = srcimg)
       {
         int nMaxWidth = MaxWidth > 0 ? MaxWidth : img.Width;
         int nMaxHeight = MaxHeight > 0 ? MaxHeight : img.Height;

@@ -121,7 +121,7 @@ namespace ThemeGenerator.Controls.DataInput
       dlg.Multiselect = false;
       bool? ok = dlg.ShowDialog(App.Current.Windows[0]);
       // Only a confirmed selection changes Value. Cancel leaves the current image in place.
-      if (ok != null && ok == true)
+      if (ok == true)
       {
         // The whole file is read into memory, and Base64 grows it by a third, e.g. 30,000 bytes
         // become 40,000 characters. Setting Value decodes it again for the preview.

@@ -14,8 +14,7 @@ namespace ThemeGenerator.Controls.DataInput {
             ContentPresenter presenter = (ContentPresenter)container;
             // Returns null when no such resource exists, and FindResource throws first if the key
             // is not found in scope.
-            DataTemplate selectedTemplate = presenter.FindResource(editItem.Type + "Template") as DataTemplate;
-            return selectedTemplate;
+            return presenter.FindResource(editItem.Type + "Template") as DataTemplate;
         }
     }
 }
